@@ -42,15 +42,15 @@ public class RunAwayInfo : MonoBehaviour
         return Mathf.Max(1, maxSpeedController.DogDistancePercent(distanceToDog) * runAwayMaxSpeedBoost);
     }
 
-    /* pega a transform mais próxima de runAwayFrom distance é menor que id */
+    /* pega a transform mais próxima de runAwayFrom distance é menor que closestDistance */
     public Transform ClosestToRunFrom() {
         // Starts at the range limit, so only dogs strictly inside runAwayDistance can be picked.
-        float id = runAwayDistance;
+        float closestDistance = runAwayDistance;
         Transform returnTransform = null;
         foreach (Transform t in runAwayFrom) {
-            float distance = Vector3.Distance(transform.position, t.transform.position);
-            if (distance < id) {
-                id = distance;
+            float distance = Vector3.Distance(transform.position, t.position);
+            if (distance < closestDistance) {
+                closestDistance = distance;
                 returnTransform = t;
             }
         }
